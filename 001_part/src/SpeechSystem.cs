@@ -56,8 +56,8 @@ public class SpeechSystem : MonoBehaviour
 	
 		if (Input.GetKeyDown (KeyCode.Q))
 		{
-			// Entry 21 needs both arrays to hold at least 22 items; subtitles holds 21.
-			SelfSpeak(21);
+			// Q says the last line, "Help me".
+			SelfSpeak(20);
 		}
 
 		if (Input.GetKeyDown (KeyCode.R))
@@ -82,6 +82,7 @@ public class SpeechSystem : MonoBehaviour
 		self.clip = clips[speech];
 		self.PlayOneShot (self.clip);
 
+		StopCoroutine("FadeOut");
 		StartCoroutine("FadeOut");
 	}
 
@@ -93,13 +94,13 @@ public class SpeechSystem : MonoBehaviour
 		back.clip = clips [speech];
 		back.PlayOneShot (back.clip);
 		
+		StopCoroutine("FadeOut");
 		StartCoroutine("FadeOut");
 	}
 	
 	IEnumerator FadeOut()
 	{
-		// The subtitle stays for a random 1.5 to 2.5 seconds; an earlier FadeOut still running can
-		// clear a newer line early.
+		// The subtitle stays for a random 1.5 to 2.5 seconds; a newer line stops the earlier FadeOut.
 		float duration = Random.Range(1.5f,2.5f);
 
 		while (duration >= 0)

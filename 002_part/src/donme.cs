@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class donme : MonoBehaviour
 {
+    public float scrollSpeed;
+    public float scrollSpeed2;
 
     public donme()
     {
