@@ -70,8 +70,8 @@ while ((line = Console.ReadLine()) != null)
 				player.SendMessage("OnCollisionStay", new Collision { contacts = new[] { new ContactPoint { normal = Vector3.up } } });
 			else if (word == "leave")
 				player.SendMessage("OnCollisionExit");
-			else if (word.Contains('='))
-				Input.axes[word.Split('=')[0].Replace('_', ' ')] = float.Parse(word.Split('=')[1]);
+			else if (word.Split('=') is [string axis, string value])
+				Input.axes[axis.Replace('_', ' ')] = float.Parse(value);
 			else
 				Input.keys.Add(word);
 		}

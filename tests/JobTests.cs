@@ -31,9 +31,10 @@ public class JobTests
 		camera.AddComponent<MouseLook>().lookSensitivity = 1;
 		GameObject player = new GameObject("Player");
 		player.AddComponent<Rigidbody>();
-		player.AddComponent<PlayerMovement>().cameraObject = camera;
+		PlayerMovement movement = player.AddComponent<PlayerMovement>();
+		movement.cameraObject = camera;
 		player.SendMessage("OnCollisionStay", new Collision { contacts = new[] { new ContactPoint { normal = ground } } });
-		return player.GetComponent<PlayerMovement>();
+		return movement;
 	}
 
 	[Fact]
@@ -148,10 +149,12 @@ public class JobTests
 		GameObject player = new GameObject("Player");
 		player.AddComponent<AudioSource>();
 		Text text = player.AddComponent<Text>();
-		player.AddComponent<SpeechSystem>().message_text = text;
-		player.GetComponent<SpeechSystem>().clips = Enumerable.Range(0, 21).Select(i => new AudioClip { name = "clip" + i }).ToArray();
-		player.AddComponent<HintSystem>().message_text = text;
-		player.GetComponent<HintSystem>().hints = new[] { "", "", "", "", "Look behind the shelf" };
+		SpeechSystem speech = player.AddComponent<SpeechSystem>();
+		speech.message_text = text;
+		speech.clips = Enumerable.Range(0, 21).Select(i => new AudioClip { name = "clip" + i }).ToArray();
+		HintSystem hints = player.AddComponent<HintSystem>();
+		hints.message_text = text;
+		hints.hints = new[] { "", "", "", "", "Look behind the shelf" };
 		return text;
 	}
 
