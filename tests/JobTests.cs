@@ -72,7 +72,7 @@ public class JobTests
 		Assert.False(steep.grounded);
 		Play(1, "Jump");
 		Assert.Equal(0, steep.GetComponent<Rigidbody>().velocity.y);
-		Assert.Equal(2, flat.GetComponent<Rigidbody>().velocity.y, 4);
+		Assert.Equal(20, flat.GetComponent<Rigidbody>().velocity.y, 4);
 		flat.gameObject.SendMessage("OnCollisionExit");
 		Assert.False(flat.grounded);
 	}

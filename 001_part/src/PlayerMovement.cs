@@ -72,9 +72,8 @@ public class PlayerMovement : MonoBehaviour {
 		
 		//jumping
 		if(Input.GetButtonDown("Jump") && grounded == true){
-			// AddForce with the default mode is a single-frame push, so jumpVelocity acts as a
-			// force scaled by mass and timestep rather than a set velocity.
-			GetComponent<Rigidbody>().AddForce(0, jumpVelocity,0);
+			// VelocityChange adds jumpVelocity at once, whatever the mass and timestep.
+			GetComponent<Rigidbody>().AddForce(0, jumpVelocity,0, ForceMode.VelocityChange);
 		}
 	}
 	

@@ -49,9 +49,10 @@ public class SpeechSystem : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.Z))
 		{
 			// Z plays the current line and then advances, so each press moves one line forward;
-			// going past the last entry indexes out of range.
+			// the counter stops at the last entry.
 			SelfSpeak(i);
-			i++;
+			if (i < subtitles.Length - 1)
+				i++;
 		}
 	
 		if (Input.GetKeyDown (KeyCode.Q))
@@ -68,7 +69,8 @@ public class SpeechSystem : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.G))
 		{
 			// G steps back before playing, so it repeats the line before the last one played by Z.
-			i--;
+			if (i > 0)
+				i--;
 			SelfSpeak(i);
 		}
 	}

@@ -109,11 +109,13 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) => position += rotation * translation;
 	}
 
+	public enum ForceMode { Force, VelocityChange }
+
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public float mass = 1;
-		public void AddForce(float x, float y, float z) => velocity += new Vector3(x, y, z) * (Time.deltaTime / mass);
+		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => velocity += new Vector3(x, y, z) * (mode == ForceMode.Force ? Time.deltaTime / mass : 1);
 
 		public void AddRelativeForce(float x, float y, float z)
 		{
