@@ -7,7 +7,6 @@ public class RapidButtonController : MonoBehaviour
 	private int randomChar;
 	private int randomTimes;
 	private int ButtonCounter;
-	private int temp1;
 	public bool mission;
 	public bool button;
 	public float doorTimer = 5f;
@@ -35,7 +34,7 @@ public class RapidButtonController : MonoBehaviour
 	{
 		if(blink == true)
 		{
-			GUI.Label(new Rect(100,100,100,100),"Press rapidly:" + (char)temp1 ,style);
+			GUI.Label(new Rect(100,100,100,100),"Press rapidly:" + (char)randomChar ,style);
 		}
 	}
 
@@ -46,7 +45,6 @@ public class RapidButtonController : MonoBehaviour
 		           // The upper bound is exclusive, so codes 97 to 121 are drawn and the last
 		           // letter of that run is never chosen.
 		           randomChar = Random.Range(97, 122);
-				   temp1 = randomChar; 
 		           Debug.LogError("Press '" + (char)randomChar + "' rapidly!!");
 		           // The player gets three seconds of presses; a press counts only while button is
 		           // true.

@@ -17,10 +17,8 @@ public partial class donme : MonoBehaviour
     {
         // Offset comes from total elapsed time, so changing a speed jumps the texture; e.g. 2s at
         // 0.9 gives 1.8.
-        float num = Time.time * scrollSpeed;
-        float num2 = Time.time * scrollSpeed2;
         // scrollSpeed2 drives x; scrollSpeed drives y, negated.
-        renderer.material.mainTextureOffset = new Vector2(num2, -num);
+        renderer.material.mainTextureOffset = new Vector2(Time.time * scrollSpeed2, -Time.time * scrollSpeed);
     }
 
     public virtual void Main()
